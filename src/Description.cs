@@ -35,7 +35,7 @@ namespace BravaTor
 
             if (tmpImage != null && tmpImage != "")
             {
-                FileStream strmm = File.OpenRead("C:\\TorbeToRPG\\temp\\images\\" + tmpImage);
+                FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/images/" + tmpImage);
                 Bitmap b1 = new Bitmap(strmm);
                 pic1.Image = new Bitmap(b1);
                 strmm.Close();

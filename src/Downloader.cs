@@ -118,14 +118,14 @@ namespace BravaTor
                 myThread = new System.Threading.Thread(new System.Threading.ThreadStart(Messagebx));
                 myThread.Start();
 
-                if (Directory.Exists("C:\\TorbeToRPG\\temp\\"))
+                if (Directory.Exists("C:/TorbeToRPG/temp/"))
                 {
-                    Directory.Delete("C:\\TorbeToRPG\\temp\\", true);
+                    Directory.Delete("C:/TorbeToRPG/temp/", true);
                 }
-                Directory.CreateDirectory("C:\\TorbeToRPG\\temp\\");
+                Directory.CreateDirectory("C:/TorbeToRPG/temp/");
 
                 // Get the object used to communicate with the server.
-                FtpWebRequest request = (FtpWebRequest)WebRequest.Create("ftp://203.0.113.10/" + Filename);
+                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["GameServer"] + Filename);
                 request.Credentials = new NetworkCredential("<ftp-user>", "<ftp-password>");
                 request.UseBinary = true;
                 request.KeepAlive = true;
@@ -144,7 +144,7 @@ namespace BravaTor
 
                 Stream ftpStream = serverResponse.GetResponseStream();
 
-                var fs = File.Create("C:\\TorbeToRPG\\temp\\" + Filename);
+                var fs = File.Create("C:/TorbeToRPG/temp/" + Filename);
                 int bufferSize = 1024;
                 byte[] buffer = new byte[1024];
                 int currentBytes = 0;
@@ -161,13 +161,13 @@ namespace BravaTor
 
 
                 // Unzip
-                FileStream strmm = File.OpenRead("C:\\TorbeToRPG\\temp\\" + Filename);
+                FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/" + Filename);
                 ZipFile zip = ZipFile.Read(strmm);
                 foreach (ZipEntry e in zip)
                 {
-                    if (!IsInsideFolder("C:\\TorbeToRPG\\temp\\", e.FileName))
+                    if (!IsInsideFolder("C:/TorbeToRPG/temp/", e.FileName))
                         continue;
-                    e.Extract("C:\\TorbeToRPG\\temp\\");
+                    e.Extract("C:/TorbeToRPG/temp/");
                 }
                 strmm.Close();
 
@@ -242,7 +242,7 @@ namespace BravaTor
 
         public string ReadFile(string Filename)
         {
-            Filename = "C:\\TorbeToRPG\\temp\\" + Filename;
+            Filename = "C:/TorbeToRPG/temp/" + Filename;
 
             string fileContent = File.ReadAllText(Filename);
 
@@ -275,7 +275,7 @@ namespace BravaTor
 
         public void LadeBilder(int Pos, Thread t)
         {
-            FileStream strm = File.OpenRead("C:\\TorbeToRPG\\temp\\images\\Rahmen.bmp");
+            FileStream strm = File.OpenRead("C:/TorbeToRPG/temp/images/Rahmen.bmp");
             Bitmap b1 = new Bitmap(strm);
             pic1.Image = b1;
             pic2.Image = b1;
@@ -285,28 +285,28 @@ namespace BravaTor
 
             if (Pos < Anzahl && Games[Pos, 3] != "" && Games[Pos, 3] != null)
             {
-                FileStream strmm = File.OpenRead("C:\\TorbeToRPG\\temp\\images\\" + Games[Pos, 3]);
+                FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/images/" + Games[Pos, 3]);
                 Bitmap b2 = new Bitmap(strmm);
                 pic1.Image = new Bitmap(b2);
                 strmm.Close();
             }
             if (Pos + 1 < Anzahl && Games[Pos + 1, 3] != "" && Games[Pos + 1, 3] != null)
             {
-                FileStream strmm = File.OpenRead("C:\\TorbeToRPG\\temp\\images\\" + Games[Pos + 1, 3]);
+                FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/images/" + Games[Pos + 1, 3]);
                 Bitmap b2 = new Bitmap(strmm);
                 pic2.Image = new Bitmap(b2);
                 strmm.Close();
             }
             if (Pos + 2 < Anzahl && Games[Pos + 2, 3] != "" && Games[Pos + 2, 3] != null)
             {
-                FileStream strmm = File.OpenRead("C:\\TorbeToRPG\\temp\\images\\" + Games[Pos + 2, 3]);
+                FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/images/" + Games[Pos + 2, 3]);
                 Bitmap b2 = new Bitmap(strmm);
                 pic3.Image = new Bitmap(b2);
                 strmm.Close();
             }
             if (Pos + 3 < Anzahl && Games[Pos + 3, 3] != "" && Games[Pos + 3, 3] != null)
             {
-                FileStream strmm = File.OpenRead("C:\\TorbeToRPG\\temp\\images\\" + Games[Pos + 3, 3]);
+                FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/images/" + Games[Pos + 3, 3]);
                 Bitmap b2 = new Bitmap(strmm);
                 pic4.Image = new Bitmap(b2);
                 strmm.Close();
@@ -317,34 +317,34 @@ namespace BravaTor
 
         public void LadeBilderWT(int Pos)
         {
-            pic1.Image = new Bitmap("C:\\TorbeToRPG\\temp\\images\\Rahmen.bmp");
-            pic2.Image = new Bitmap("C:\\TorbeToRPG\\temp\\images\\Rahmen.bmp");
-            pic3.Image = new Bitmap("C:\\TorbeToRPG\\temp\\images\\Rahmen.bmp");
-            pic4.Image = new Bitmap("C:\\TorbeToRPG\\temp\\images\\Rahmen.bmp");
+            pic1.Image = new Bitmap("C:/TorbeToRPG/temp/images/Rahmen.bmp");
+            pic2.Image = new Bitmap("C:/TorbeToRPG/temp/images/Rahmen.bmp");
+            pic3.Image = new Bitmap("C:/TorbeToRPG/temp/images/Rahmen.bmp");
+            pic4.Image = new Bitmap("C:/TorbeToRPG/temp/images/Rahmen.bmp");
 
 
             if (Pos < Anzahl && Games[Pos, 3] != "" && Games[Pos, 3] != null)
             {
-                pic1.Image = new Bitmap("C:\\TorbeToRPG\\temp\\images\\" + Games[Pos, 3]);
+                pic1.Image = new Bitmap("C:/TorbeToRPG/temp/images/" + Games[Pos, 3]);
             }
             if (Pos + 1 < Anzahl && Games[Pos + 1, 3] != "" && Games[Pos + 1, 3] != null)
             {
-                pic2.Image = new Bitmap("C:\\TorbeToRPG\\temp\\images\\" + Games[Pos + 1, 3]);
+                pic2.Image = new Bitmap("C:/TorbeToRPG/temp/images/" + Games[Pos + 1, 3]);
             }
             if (Pos + 2 < Anzahl && Games[Pos + 2, 3] != "" && Games[Pos + 2, 3] != null)
             {
-                pic3.Image = new Bitmap("C:\\TorbeToRPG\\temp\\images\\" + Games[Pos + 2, 3]);
+                pic3.Image = new Bitmap("C:/TorbeToRPG/temp/images/" + Games[Pos + 2, 3]);
             }
             if (Pos + 3 < Anzahl && Games[Pos + 3, 3] != "" && Games[Pos + 3, 3] != null)
             {
-                pic4.Image = new Bitmap("C:\\TorbeToRPG\\temp\\images\\" + Games[Pos + 3, 3]);
+                pic4.Image = new Bitmap("C:/TorbeToRPG/temp/images/" + Games[Pos + 3, 3]);
             }
         }
 
         public void Messagebx()
         {
             wait that = new wait();
-            that.ShowDialog();
+            Application.Run(that);
         }
 
         private static bool IsInsideFolder(string baseFolder, string relative)
@@ -356,7 +356,7 @@ namespace BravaTor
 
         public void DownloadGame(string Filename)
         {
-            if (!IsInsideFolder("C:\\TorbeToRPG\\", Filename))
+            if (!IsInsideFolder("C:/TorbeToRPG/", Filename))
             {
                 MessageBox.Show("Invalid file name.");
                 return;
@@ -367,7 +367,7 @@ namespace BravaTor
             myThread.Start();
 
             // Get the object used to communicate with the server.
-            FtpWebRequest request = (FtpWebRequest)WebRequest.Create("ftp://203.0.113.10/" + Filename);
+            FtpWebRequest request = (FtpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["GameServer"] + Filename);
             request.Credentials = new NetworkCredential("<ftp-user>", "<ftp-password>");
             request.UseBinary = true;
             request.KeepAlive = true;
@@ -386,7 +386,7 @@ namespace BravaTor
 
             Stream ftpStream = serverResponse.GetResponseStream();
 
-            var fs = File.Create("C:\\TorbeToRPG\\" + Filename);
+            var fs = File.Create("C:/TorbeToRPG/" + Filename);
             int bufferSize = 1024;
             byte[] buffer = new byte[1024];
             int currentBytes = 0;

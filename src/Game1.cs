@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Media;
 using System.IO;
 using NAudio.Wave;
-using Microsoft.Xna.Framework.Input.Touch;
-using System.Windows;
+using MessageBox = System.Windows.Forms.MessageBox;
 using Ionic.Zip;
 
 namespace BravaTor
@@ -271,36 +268,36 @@ namespace BravaTor
             // BaseData[1,3] is the start level name, so it must be read from index.rcs before this
             // line. It also becomes the safepoint that the player respawns at when hit points
             // reach zero.
-            FirstLevel = ReadFile("levels\\"+BaseData[1,3]+".lvl");
+            FirstLevel = ReadFile("levels/"+BaseData[1,3]+".lvl");
             BaueKollisionAuf(FirstLevel);
             InitCurLevelscript(BaseData[1,3]);
             safepoint = BaseData[1,3];
-            using (var stream = new FileStream("C:\\TorbeToRPG\\temp\\tiles\\PlayerUp.png", FileMode.Open))
+            using (var stream = new FileStream("C:/TorbeToRPG/temp/tiles/PlayerUp.png", FileMode.Open))
             {
                 PlayerUP = Texture2D.FromStream(GraphicsDevice, stream);
             }
 
-            using (var stream = new FileStream("C:\\TorbeToRPG\\temp\\tiles\\PlayerDown.png", FileMode.Open))
+            using (var stream = new FileStream("C:/TorbeToRPG/temp/tiles/PlayerDown.png", FileMode.Open))
             {
                 PlayerDOWN = Texture2D.FromStream(GraphicsDevice, stream);
             }
 
-            using (var stream = new FileStream("C:\\TorbeToRPG\\temp\\tiles\\PlayerLeft.png", FileMode.Open))
+            using (var stream = new FileStream("C:/TorbeToRPG/temp/tiles/PlayerLeft.png", FileMode.Open))
             {
                 PlayerLEFT = Texture2D.FromStream(GraphicsDevice, stream);
             }
 
-            using (var stream = new FileStream("C:\\TorbeToRPG\\temp\\tiles\\PlayerRight.png", FileMode.Open))
+            using (var stream = new FileStream("C:/TorbeToRPG/temp/tiles/PlayerRight.png", FileMode.Open))
             {
                 PlayerRIGHT = Texture2D.FromStream(GraphicsDevice, stream);
             }
 
-            using (var stream = new FileStream("C:\\TorbeToRPG\\temp\\tiles\\Dialogbase.png", FileMode.Open))
+            using (var stream = new FileStream("C:/TorbeToRPG/temp/tiles/Dialogbase.png", FileMode.Open))
             {
                 DialogBase = Texture2D.FromStream(GraphicsDevice, stream);
             }
 
-            using (var stream = new FileStream("C:\\TorbeToRPG\\temp\\tiles\\Inventbase.png", FileMode.Open))
+            using (var stream = new FileStream("C:/TorbeToRPG/temp/tiles/Inventbase.png", FileMode.Open))
             {
                 InventarBase = Texture2D.FromStream(GraphicsDevice, stream);
             }
@@ -395,7 +392,7 @@ namespace BravaTor
         public String ReadFile(String Filename)
         {
             // Every game file is read relative to this fixed base folder.
-            Filename = "C:\\TorbeToRPG\\temp\\"+Filename;
+            Filename = "C:/TorbeToRPG/temp/"+Filename;
             String content = File.ReadAllText(Filename);
             return content;
         }
@@ -531,7 +528,7 @@ namespace BravaTor
                     // opens, so only one output device is active. Only .mp3 is accepted.
                     CloseWaveOut();
                     waveOutDevice = new WaveOut();
-                    mainOutputStream = CreateInputStream("C:\\TorbeToRPG\\temp\\sound\\"+ fnameplay);
+                    mainOutputStream = CreateInputStream("C:/TorbeToRPG/temp/sound/"+ fnameplay);
                     waveOutDevice.Init(mainOutputStream);
                     waveOutDevice.Play();
                 }
@@ -547,7 +544,7 @@ namespace BravaTor
                         Tmpstring = Tmpstring.Remove(Tmpstring.Length - 11);
                         Tmpstring = Tmpstring.Replace("-n", "\n");
                         String[] DialogText = Tmpstring.Split(new Char[] { '|' });
-                        using (var streamdaal = new FileStream("C:\\TorbeToRPG\\temp\\tiles\\" + DialogText[1], FileMode.Open))
+                        using (var streamdaal = new FileStream("C:/TorbeToRPG/temp/tiles/" + DialogText[1], FileMode.Open))
                         {
                             avatar = Texture2D.FromStream(GraphicsDevice, streamdaal);
                         }
@@ -617,7 +614,7 @@ namespace BravaTor
             // globals come from it.
             GetBaseData(ReadFile("index.rcs"));
             InitTiles(ReadFile("Tiles.rcs"));
-            FirstLevel = ReadFile("levels\\" + levelname + ".lvl");
+            FirstLevel = ReadFile("levels/" + levelname + ".lvl");
             BaueKollisionAuf(FirstLevel);
             InitCurLevelscript(levelname);
         }
@@ -738,7 +735,7 @@ namespace BravaTor
             {
                 if (LvlVar[4, i] != null)
                 {
-                    using (var streamdaal = new FileStream("C:\\TorbeToRPG\\temp\\item\\" + LvlVar[3, i], FileMode.Open))
+                    using (var streamdaal = new FileStream("C:/TorbeToRPG/temp/item/" + LvlVar[3, i], FileMode.Open))
                     {
                         CurItemTile = Texture2D.FromStream(GraphicsDevice, streamdaal);
                     }
@@ -969,7 +966,7 @@ namespace BravaTor
                         Tmpstring = Tmpstring.Remove(Tmpstring.Length - 11);
                         Tmpstring = Tmpstring.Replace("-n", "\n");
                         String[] DialogText = Tmpstring.Split(new Char[] { '|' });
-                        using (var streamdaal = new FileStream("C:\\TorbeToRPG\\temp\\tiles\\" + DialogText[1], FileMode.Open))
+                        using (var streamdaal = new FileStream("C:/TorbeToRPG/temp/tiles/" + DialogText[1], FileMode.Open))
                         {
                             avatar = Texture2D.FromStream(GraphicsDevice, streamdaal);
                         }
@@ -986,7 +983,7 @@ namespace BravaTor
                     String fnameplay = Cur.Remove(0, 5);
                     CloseWaveOut();
                     waveOutDevice = new WaveOut();
-                    mainOutputStream = CreateInputStream("C:\\TorbeToRPG\\temp\\sound\\" + fnameplay);
+                    mainOutputStream = CreateInputStream("C:/TorbeToRPG/temp/sound/" + fnameplay);
                     waveOutDevice.Init(mainOutputStream);
                     waveOutDevice.Play();
                 }

@@ -18,9 +18,9 @@ namespace BravaTor
         public Start_Game()
         {
             // The games folder must exist before Init lists it, otherwise GetFiles would throw.
-            if ((!System.IO.Directory.Exists("C:\\TorbeToRPG\\")))
+            if ((!System.IO.Directory.Exists("C:/TorbeToRPG/")))
             {
-                System.IO.Directory.CreateDirectory("C:\\TorbeToRPG\\");
+                System.IO.Directory.CreateDirectory("C:/TorbeToRPG/");
             }
 
             this.InitializeComponent();//Initialize the components of the window
@@ -54,14 +54,14 @@ namespace BravaTor
             {
                 // The temp folder is wiped and recreated so files from a previously started
                 // package never mix with the one being unpacked.
-                if ((System.IO.Directory.Exists("C:\\TorbeToRPG\\temp\\")))
+                if ((System.IO.Directory.Exists("C:/TorbeToRPG/temp/")))
                 {
-                    System.IO.Directory.Delete("C:\\TorbeToRPG\\temp\\", true);
+                    System.IO.Directory.Delete("C:/TorbeToRPG/temp/", true);
                 }
-                System.IO.Directory.CreateDirectory("C:\\TorbeToRPG\\temp\\");
+                System.IO.Directory.CreateDirectory("C:/TorbeToRPG/temp/");
                 // GetFullPath normalises the base so the StartsWith prefix test compares like with
                 // like, case-insensitively as Windows paths are.
-                string baseDir = Path.GetFullPath("C:\\TorbeToRPG\\temp\\");
+                string baseDir = Path.GetFullPath("C:/TorbeToRPG/temp/");
                 using (ZipFile zip = ZipFile.Read(name)) {
                     foreach (ZipEntry e1 in zip)
                     {
@@ -73,7 +73,7 @@ namespace BravaTor
                         {
                             continue;
                         }
-                        e1.Extract("C:\\TorbeToRPG\\temp\\");
+                        e1.Extract("C:/TorbeToRPG/temp/");
                     }
                 }
                 // The game runs on its own thread so it keeps going after this form closes; Close
@@ -106,7 +106,7 @@ namespace BravaTor
             List<string> texturelist = new List<string>();
             try
             {
-                String[] Files = Directory.GetFiles("C:\\TorbeToRPG\\");
+                String[] Files = Directory.GetFiles("C:/TorbeToRPG/");
                 for (int i = 0; i < Files.Length; i++)
                 {
                     texturelist.Add(Files[i].ToString());
