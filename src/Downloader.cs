@@ -221,13 +221,13 @@ namespace BravaTor
                 if (curLine.Contains("<Image>"))
                 {
                     Games[Game, 3] = curLine.Substring(8);
-                    Games[Game, 3] = Games[Game, 3].Replace("</Image>", " ");
+                    Games[Game, 3] = Games[Game, 3].Replace("</Image>", "");
                     continue;
                 }
                 if (curLine.Contains("<Filename>"))
                 {
                     Games[Game, 4] = curLine.Substring(11);
-                    Games[Game, 4] = Games[Game, 4].Replace("</Filename>", " ");
+                    Games[Game, 4] = Games[Game, 4].Replace("</Filename>", "");
                     continue;
                 }
 
@@ -343,8 +343,12 @@ namespace BravaTor
 
         public void Messagebx()
         {
-            wait that = new wait();
-            Application.Run(that);
+            // Disposed on the way out, also when LadeBilder or DownloadGame abort this thread, so
+            // that the window does not stay on screen.
+            using (wait that = new wait())
+            {
+                Application.Run(that);
+            }
         }
 
         private static bool IsInsideFolder(string baseFolder, string relative)
