@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using BravaTor;
 using Microsoft.Xna.Framework;
 using NAudio.Wave;
 using Xunit;
