@@ -145,7 +145,7 @@ namespace BravaTor
                     i = 2;
                 }
 
-                if (CurLine == ("(endtitle"))
+                if (CurLine == ("(endtitle)"))
                 {
                     i = 0;
                 }
@@ -176,7 +176,7 @@ namespace BravaTor
                     i = 5;
                 }
 
-                if (CurLine == ("endglobal"))
+                if (CurLine == ("(endglobal)"))
                 {
                     i = 0;
                 }
