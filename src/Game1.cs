@@ -349,7 +349,7 @@ namespace BravaTor
             Int32 i = 0;
             foreach (String gettile in Tiles)
             {
-                if (Wert != "")
+                if (Wert != "" && i < 100)
                 {
                     if (Tiles[0, i] == Wert)
                     {
@@ -413,7 +413,7 @@ namespace BravaTor
             {
                 Material = Bick;
             }
-            foreach (String LevelMaterial in Tiles)
+            while (i < 100)
             {
                 if (Tiles[0, i] == Material)
                 {
@@ -456,9 +456,9 @@ namespace BravaTor
 
         /// <summary>
         /// Runs every script entry of the current level whose key contains the cell value. The kind
-        /// of command is chosen by its prefix. An entry shorter than the prefix being tested throws
-        /// in Substring, so the order of these tests matters. "open" returns at once, because
-        /// loading a new level replaces curLevel while it is still being looped over.
+        /// of command is chosen by its prefix, and an entry with none of them is an assignment.
+        /// "open", also as the command of an if, returns at once, because loading a new level
+        /// replaces curLevel while it is still being looped over.
         /// </summary>
         public void FuehreAktionAus(Int32 PositionX, Int32 PositionY)
         {
@@ -477,17 +477,17 @@ namespace BravaTor
             if (curLevel[0, i].Contains(Bick))
             {
                 // "LP-5" takes 5 hit points away, and "LP+5" adds 5.
-                if (curLevel[1, i].Substring(0, 3).Contains("LP-"))
+                if (curLevel[1, i].StartsWith("LP-", StringComparison.Ordinal))
                 {
                     tmp = curLevel[1, i].Split(new char[] { '-' });
                     Lebenspunkte -= Convert.ToInt32(tmp[1]);
                 }
-                else if (curLevel[1, i].Substring(0, 3).Contains("LP+"))
+                else if (curLevel[1, i].StartsWith("LP+", StringComparison.Ordinal))
                 {
                     tmp = curLevel[1, i].Split(new char[] { '+' });
                     Lebenspunkte += Convert.ToInt32(tmp[1]);
                 }
-                else if (curLevel[1, i].Substring(0, 4).Contains("(if "))
+                else if (curLevel[1, i].StartsWith("(if ", StringComparison.Ordinal))
                 {
                     u = 0;
                     String Vartmp = curLevel[1, i].Substring(4);
@@ -502,7 +502,7 @@ namespace BravaTor
 
                     while(j < 100)
                     {
-                        if (LvlVar[0,j].Contains(nara[0]))
+                        if (LvlVar[0,j] != null && LvlVar[0,j].Contains(nara[0]))
                         {
                             u = j;
                             break;
@@ -513,15 +513,19 @@ namespace BravaTor
                     if (LvlVar[1, u].Contains(nara[1]))
                     {
                         FuehreStringAus(FuehrAus);
+                        if (FuehrAus.StartsWith("open ", StringComparison.Ordinal))
+                        {
+                            return;
+                        }
                     }
                 }
-                else if (curLevel[1, i].Substring(0, 5).Contains("open "))
+                else if (curLevel[1, i].StartsWith("open ", StringComparison.Ordinal))
                 {
                     String fnameopen = curLevel[1, i].Substring(5);
                     LadeNeuesLevel(fnameopen);
                     return;
                 }
-                else if (curLevel[1, i].Substring(0, 5).Contains("play "))
+                else if (curLevel[1, i].StartsWith("play ", StringComparison.Ordinal))
                 {
                     String fnameplay = curLevel[1, i].Remove(0, 5);
                     // Any music already playing is stopped and disposed before the new track
@@ -532,7 +536,7 @@ namespace BravaTor
                     waveOutDevice.Init(mainOutputStream);
                     waveOutDevice.Play();
                 }
-                else if (curLevel[1, i].Substring(0, 8).Contains("(Dialog)"))
+                else if (curLevel[1, i].StartsWith("(Dialog)", StringComparison.Ordinal))
                 {
                     if (FlagDialog == 0)
                     {
@@ -567,7 +571,7 @@ namespace BravaTor
                         int a = 0;
                         while (a < 100)
                         {
-                            if (LvlVar[0,a].Contains(arrSet[0])) {
+                            if (LvlVar[0,a] != null && LvlVar[0,a].Contains(arrSet[0])) {
                                 photo = a;
                                 break;
                             }
@@ -674,7 +678,7 @@ namespace BravaTor
             {
                 Material = Bick;
             }
-            foreach (String LevelMaterial in Tiles)
+            while (i < 100)
             {
                 if (Tiles[0, i] == Material)
                 {
@@ -755,8 +759,9 @@ namespace BravaTor
 
         /// <summary>
         /// The four arrow-key blocks follow the same pattern: bounds check, enterable check, move,
-        /// then run scripts and damage on the new cell. Facing changes only when the target cell is
-        /// inside the map.
+        /// then run the new cell's scripts and take the damage of the cell the player then stands
+        /// on, which is the start cell if a script opened another level. Facing changes only when
+        /// the target cell is inside the map.
         /// </summary>
         protected override void Update(GameTime gameTime)
         {
@@ -780,7 +785,7 @@ namespace BravaTor
                                 this.AbsPosY--;
                                 PosY = PosY - 32;
                                 FuehreAktionAus(AbsPosX, newpos);
-                                ZieheSchadenAb(AbsPosX, newpos);
+                                ZieheSchadenAb(AbsPosX, AbsPosY);
                                 pressed = 1;
                             }
                             Richtung = 1;
@@ -811,7 +816,7 @@ namespace BravaTor
                                 this.AbsPosY++;
                                 PosY = PosY + 32;
                                 FuehreAktionAus(AbsPosX, newpos);
-                                ZieheSchadenAb(AbsPosX, newpos);
+                                ZieheSchadenAb(AbsPosX, AbsPosY);
                                 pressed = 1;
                             }
                             Richtung = 2;
@@ -842,7 +847,7 @@ namespace BravaTor
                                 this.AbsPosX--;
                                 PosX = PosX - 32;
                                 FuehreAktionAus(newpos, AbsPosY);
-                                ZieheSchadenAb(newpos, AbsPosY);
+                                ZieheSchadenAb(AbsPosX, AbsPosY);
                                 pressed = 1;
                             }
                             Richtung = 3;
@@ -873,7 +878,7 @@ namespace BravaTor
                                 this.AbsPosX++;
                                 PosX = PosX + 32;
                                 FuehreAktionAus(newpos, AbsPosY);
-                                ZieheSchadenAb(newpos, AbsPosY);
+                                ZieheSchadenAb(AbsPosX, AbsPosY);
                                 pressed = 1;
                             }
                             Richtung = 4;
@@ -946,18 +951,18 @@ namespace BravaTor
 
         /// <summary>
         /// Runs one script command taken from an if branch or the dialog queue. The prefixes are
-        /// the same as in FuehreAktionAus, and the same short-string limits apply.
+        /// the same as in FuehreAktionAus; a nested if is not run.
         /// </summary>
         public void FuehreStringAus(String Cur)
         {
 
-                if (Cur.Substring(0, 5).Contains("open "))
+                if (Cur.StartsWith("open ", StringComparison.Ordinal))
                 {
                     
                     String fnameopen = Cur.Substring(5);
                     LadeNeuesLevel(fnameopen);
                 }
-                else if (Cur.Substring(0, 8).Contains("(Dialog)"))
+                else if (Cur.StartsWith("(Dialog)", StringComparison.Ordinal))
                 {
                     if (FlagDialog == 0)
                     {
@@ -978,7 +983,7 @@ namespace BravaTor
                         PosDialogW++;
                     }
                 }
-                else if (Cur.Substring(0, 5).Contains("play "))
+                else if (Cur.StartsWith("play ", StringComparison.Ordinal))
                 {
                     String fnameplay = Cur.Remove(0, 5);
                     CloseWaveOut();
@@ -988,17 +993,17 @@ namespace BravaTor
                     waveOutDevice.Play();
                 }
 
-                else if (Cur.Substring(0, 3).Contains("LP-"))
+                else if (Cur.StartsWith("LP-", StringComparison.Ordinal))
                 {
                     String[] tmp = Cur.Split(new char[] { '-' });
                     Lebenspunkte -= Convert.ToInt32(tmp[1]);
                 }
-                else if (Cur.Substring(0, 3).Contains("LP+"))
+                else if (Cur.StartsWith("LP+", StringComparison.Ordinal))
                 {
                     String[] tmp = Cur.Split(new char[] { '+' });
                     Lebenspunkte += Convert.ToInt32(tmp[1]);
                 }
-                else if (Cur.Substring(0, 3).Contains("(if "))
+                else if (Cur.StartsWith("(if ", StringComparison.Ordinal))
                 {
                     String Vartmp = Cur.Substring(4);
                     Vartmp = Vartmp.Remove(Vartmp.Length - 1);
@@ -1012,7 +1017,7 @@ namespace BravaTor
                         int a = 0;
                         while (a < 100)
                         {
-                            if (LvlVar[0,a].Contains(arrSet[0])) {
+                            if (LvlVar[0,a] != null && LvlVar[0,a].Contains(arrSet[0])) {
                                 photo = a;
                                 break;
                             }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using NAudio.Wave;
 using Xunit;
 
@@ -47,6 +48,32 @@ namespace BravaTor.Tests
             return game;
         }
 
+        /// <summary>
+        /// Writes levels/name.lvl and levels/name.rcs into the unpacked package.
+        /// </summary>
+        static void Level(string name, string map, params string[] script)
+        {
+            File.WriteAllText("C:/TorbeToRPG/temp/levels/" + name + ".lvl", map);
+            File.WriteAllLines("C:/TorbeToRPG/temp/levels/" + name + ".rcs", script);
+        }
+
+        /// <summary>
+        /// Runs one Update with the key held, as if it were held in the game window.
+        /// </summary>
+        static void Press(Game1 game, Keys key)
+        {
+            MethodInfo hold = typeof(Keyboard).GetMethod("Hold", BindingFlags.Static | BindingFlags.NonPublic);
+            hold.Invoke(null, new object[] { key, true });
+            try
+            {
+                Inside.Call(game, "Update", new GameTime());
+            }
+            finally
+            {
+                hold.Invoke(null, new object[] { key, false });
+            }
+        }
+
         static int HitPoints(Game1 game) => Inside.Get<int>(game, "Lebenspunkte");
 
         static bool OnLevel2(Game1 game) => Inside.Get<string[,]>(game, "curLevel")[0, 0] == "G";
@@ -68,12 +95,17 @@ namespace BravaTor.Tests
         }
 
         [Fact]
-        public void CheckEnterable_WallBlocksWhileGrassAndAliasedCellsEnter()
+        public void CheckEnterable_WallAndUnknownKeysBlockWhileGrassAndAliasedCellsEnter()
         {
             Game1 game = StartSample();
             Assert.False(game.CheckEnterable(1, 1));
             Assert.True(game.CheckEnterable(0, 1));
             Assert.True(game.CheckEnterable(2, 0));
+
+            // A key with no tile is not enterable, and it is drawn with the first texture.
+            game.BaueKollisionAuf("x,g");
+            Assert.False(game.CheckEnterable(0, 0));
+            Assert.Equal(0, game.GetFromTilelist("x"));
         }
 
         [Fact]
@@ -127,6 +159,26 @@ namespace BravaTor.Tests
             game.FuehreAktionAus(10, 5);
             Assert.True(OnLevel2(game));
             Assert.Equal("1", Inside.Get<string[,]>(game, "LvlVar")[1, 0]);
+        }
+
+        [Fact]
+        public void ScriptCells_ShortAndUnknownAssignments_AndAConditionalOpenOnAStep()
+        {
+            Game1 game = StartSample();
+            Level("short", "g,d,k,n", "(alias)", "g=grass", "d=grass", "k=grass", "n=grass", "(endalias)",
+                "(script)", "d=(if k=1)open after", "k=k=1", "n=unknown=2", "(endscript)", "(var)", "k=0", "(endvar)");
+            Level("after", "g", "(alias)", "g=grass", "(endalias)", "(script)", "g=LP+0", "d=LP-50", "(endscript)");
+            game.FuehreStringAus("open short");
+            game.FuehreAktionAus(2, 0);
+            game.FuehreAktionAus(3, 0);
+            string[,] vars = Inside.Get<string[,]>(game, "LvlVar");
+            Assert.Equal(new[] { "2", "k", "1" }, new[] { vars[1, 0], vars[0, 1], vars[1, 1] });
+
+            // Stepping onto d opens the one-cell level. Neither that level's script nor its grid
+            // is then read for d.
+            Press(game, Keys.Right);
+            Assert.Equal("g", Inside.Get<string[,]>(game, "curLevel")[0, 0]);
+            Assert.Equal(100, HitPoints(game));
         }
 
         [Fact]
