@@ -30,6 +30,7 @@ namespace BravaTor
         Texture2D avatar;
         Texture2D InventarBase;
         Texture2D CurItemTile;
+        Texture2D[] ItemTiles = new Texture2D[100];
         String FirstLevel = null;
         String[,] LvLKolMaPublic = null;
         /// <summary>
@@ -729,7 +730,7 @@ namespace BravaTor
 
         /// <summary>
         /// Lays out owned items in a grid 37 pixels apart, starting at 257,551. The row wraps once
-        /// x reaches 957. Each image file is read again on every frame while the inventory is open.
+        /// x reaches 957. Each item's image file is read once, the first time the item is listed.
         /// </summary>
         public void RendereItems()
         {
@@ -739,10 +740,14 @@ namespace BravaTor
             {
                 if (LvlVar[4, i] != null)
                 {
-                    using (var streamdaal = new FileStream("C:/TorbeToRPG/temp/item/" + LvlVar[3, i], FileMode.Open))
+                    if (ItemTiles[i] == null)
                     {
-                        CurItemTile = Texture2D.FromStream(GraphicsDevice, streamdaal);
+                        using (var streamdaal = new FileStream("C:/TorbeToRPG/temp/item/" + LvlVar[3, i], FileMode.Open))
+                        {
+                            ItemTiles[i] = Texture2D.FromStream(GraphicsDevice, streamdaal);
+                        }
                     }
+                    CurItemTile = ItemTiles[i];
                     if (LvlVar[1, i].Contains("1"))
                     {
                         spriteBatch.Draw(CurItemTile, new Vector2(XPos, YPos), Color.White);

@@ -182,6 +182,18 @@ namespace BravaTor.Tests
         }
 
         [Fact]
+        public void Inventory_DrawsTheHeldItemFromATextureLoadedOnce()
+        {
+            Game1 game = StartSample();
+            game.FuehreAktionAus(8, 3);
+            Press(game, Keys.I);
+            Inside.Call(game, "Draw", new GameTime());
+            object item = Inside.Get<object>(game, "CurItemTile");
+            Inside.Call(game, "Draw", new GameTime());
+            Assert.Same(item, Inside.Get<object>(game, "CurItemTile"));
+        }
+
+        [Fact]
         public void PlayCell_StartsTheMp3AndClosesTheFirstOutputBeforeTheSecond()
         {
             Game1 game = StartSample();
