@@ -114,10 +114,11 @@ namespace BravaTor
         {
 
 
-                System.Threading.Thread myThread;
-                myThread = new System.Threading.Thread(new System.Threading.ThreadStart(Messagebx));
-                myThread.Start();
-
+            System.Threading.Thread myThread;
+            myThread = new System.Threading.Thread(new System.Threading.ThreadStart(Messagebx));
+            myThread.Start();
+            try
+            {
                 if (Directory.Exists("C:/TorbeToRPG/temp/"))
                 {
                     Directory.Delete("C:/TorbeToRPG/temp/", true);
@@ -161,19 +162,25 @@ namespace BravaTor
 
 
                 // Unzip
-                FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/" + Filename);
-                ZipFile zip = ZipFile.Read(strmm);
-                foreach (ZipEntry e in zip)
+                using (FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/" + Filename))
+                using (ZipFile zip = ZipFile.Read(strmm))
                 {
-                    if (!IsInsideFolder("C:/TorbeToRPG/temp/", e.FileName))
-                        continue;
-                    e.Extract("C:/TorbeToRPG/temp/");
+                    foreach (ZipEntry e in zip)
+                    {
+                        if (!IsInsideFolder("C:/TorbeToRPG/temp/", e.FileName))
+                            continue;
+                        e.Extract("C:/TorbeToRPG/temp/");
+                    }
                 }
-                strmm.Close();
 
                 ZerlegeGames(myThread);
-            
-
+            }
+            catch
+            {
+                // The wait window closes also when the download fails.
+                myThread.Abort();
+                throw;
+            }
         }
 
         public void ZerlegeGames(System.Threading.Thread t)
@@ -343,8 +350,8 @@ namespace BravaTor
 
         public void Messagebx()
         {
-            // Disposed on the way out, also when LadeBilder or DownloadGame abort this thread, so
-            // that the window does not stay on screen.
+            // Disposed on the way out, also when LadeBilder, DownloadGame or a failed download
+            // abort this thread, so that the window does not stay on screen.
             using (wait that = new wait())
             {
                 Application.Run(that);
@@ -369,42 +376,49 @@ namespace BravaTor
             System.Threading.Thread myThread;
             myThread = new System.Threading.Thread(new System.Threading.ThreadStart(Messagebx));
             myThread.Start();
-
-            // Get the object used to communicate with the server.
-            FtpWebRequest request = (FtpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["GameServer"] + Filename);
-            request.Credentials = new NetworkCredential("<ftp-user>", "<ftp-password>");
-            request.UseBinary = true;
-            request.KeepAlive = true;
-            request.Timeout = -1;
-
-
-            request.Method = WebRequestMethods.Ftp.DownloadFile;
-
-            FtpWebResponse serverResponse = (FtpWebResponse)request.GetResponse();
-            progress.Maximum = 100;
-            progress.Minimum = 0;
-            progress.Step = 1;
-            progress.Value = 0;
-            long fileSize = request.ContentLength;
-            string fileSizeET = serverResponse.Headers["Content-Length"];
-
-            Stream ftpStream = serverResponse.GetResponseStream();
-
-            var fs = File.Create("C:/TorbeToRPG/" + Filename);
-            int bufferSize = 1024;
-            byte[] buffer = new byte[1024];
-            int currentBytes = 0;
-            int readCount;
-
-            while ((readCount = ftpStream.Read(buffer, 0, bufferSize)) > 0)
+            try
             {
-                fs.Write(buffer, 0, readCount);
-                currentBytes += 1024;
-            } //this does DownLoad
-            ftpStream.Close();
-            serverResponse.Close();
-            fs.Close();
+                // Get the object used to communicate with the server.
+                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["GameServer"] + Filename);
+                request.Credentials = new NetworkCredential("<ftp-user>", "<ftp-password>");
+                request.UseBinary = true;
+                request.KeepAlive = true;
+                request.Timeout = -1;
 
+
+                request.Method = WebRequestMethods.Ftp.DownloadFile;
+
+                FtpWebResponse serverResponse = (FtpWebResponse)request.GetResponse();
+                progress.Maximum = 100;
+                progress.Minimum = 0;
+                progress.Step = 1;
+                progress.Value = 0;
+                long fileSize = request.ContentLength;
+                string fileSizeET = serverResponse.Headers["Content-Length"];
+
+                Stream ftpStream = serverResponse.GetResponseStream();
+
+                var fs = File.Create("C:/TorbeToRPG/" + Filename);
+                int bufferSize = 1024;
+                byte[] buffer = new byte[1024];
+                int currentBytes = 0;
+                int readCount;
+
+                while ((readCount = ftpStream.Read(buffer, 0, bufferSize)) > 0)
+                {
+                    fs.Write(buffer, 0, readCount);
+                    currentBytes += 1024;
+                } //this does DownLoad
+                ftpStream.Close();
+                serverResponse.Close();
+                fs.Close();
+            }
+            catch
+            {
+                // The wait window closes also when the download fails.
+                myThread.Abort();
+                throw;
+            }
             myThread.Abort();
             MessageBox.Show("Download Complete.");
         }

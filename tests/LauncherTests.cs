@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Windows.Forms;
 using Xunit;
 
@@ -42,6 +43,17 @@ namespace BravaTor.Tests
                 Assert.Equal("sample.png", games[0, 3]);
                 Assert.Equal("newer.zip", games[1, 4]);
                 Assert.NotNull(((PictureBox)downloader.Controls["pic2"]).Image);
+            }
+        }
+
+        [Fact]
+        public void DownloadGame_FailingDownloadClosesTheWaitWindow()
+        {
+            using (Downloader downloader = new Downloader())
+            {
+                Assert.Throws<WebException>(() => downloader.DownloadGame("missing.zip"));
+                System.Threading.Thread.Sleep(1000);
+                Assert.Empty(Application.OpenForms.OfType<wait>());
             }
         }
 
