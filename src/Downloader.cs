@@ -283,7 +283,10 @@ namespace BravaTor
         public void LadeBilder(int Pos, Thread t)
         {
             FileStream strm = File.OpenRead("C:/TorbeToRPG/temp/images/Rahmen.bmp");
-            Bitmap b1 = new Bitmap(strm);
+            // A copy, since a bitmap needs its stream for as long as it is shown.
+            Bitmap b0 = new Bitmap(strm);
+            Bitmap b1 = new Bitmap(b0);
+            b0.Dispose();
             pic1.Image = b1;
             pic2.Image = b1;
             pic3.Image = b1;
@@ -324,27 +327,44 @@ namespace BravaTor
 
         public void LadeBilderWT(int Pos)
         {
-            pic1.Image = new Bitmap("C:/TorbeToRPG/temp/images/Rahmen.bmp");
-            pic2.Image = new Bitmap("C:/TorbeToRPG/temp/images/Rahmen.bmp");
-            pic3.Image = new Bitmap("C:/TorbeToRPG/temp/images/Rahmen.bmp");
-            pic4.Image = new Bitmap("C:/TorbeToRPG/temp/images/Rahmen.bmp");
+            Zeige(pic1, "C:/TorbeToRPG/temp/images/Rahmen.bmp");
+            Zeige(pic2, "C:/TorbeToRPG/temp/images/Rahmen.bmp");
+            Zeige(pic3, "C:/TorbeToRPG/temp/images/Rahmen.bmp");
+            Zeige(pic4, "C:/TorbeToRPG/temp/images/Rahmen.bmp");
 
 
             if (Pos < Anzahl && Games[Pos, 3] != "" && Games[Pos, 3] != null)
             {
-                pic1.Image = new Bitmap("C:/TorbeToRPG/temp/images/" + Games[Pos, 3]);
+                Zeige(pic1, "C:/TorbeToRPG/temp/images/" + Games[Pos, 3]);
             }
             if (Pos + 1 < Anzahl && Games[Pos + 1, 3] != "" && Games[Pos + 1, 3] != null)
             {
-                pic2.Image = new Bitmap("C:/TorbeToRPG/temp/images/" + Games[Pos + 1, 3]);
+                Zeige(pic2, "C:/TorbeToRPG/temp/images/" + Games[Pos + 1, 3]);
             }
             if (Pos + 2 < Anzahl && Games[Pos + 2, 3] != "" && Games[Pos + 2, 3] != null)
             {
-                pic3.Image = new Bitmap("C:/TorbeToRPG/temp/images/" + Games[Pos + 2, 3]);
+                Zeige(pic3, "C:/TorbeToRPG/temp/images/" + Games[Pos + 2, 3]);
             }
             if (Pos + 3 < Anzahl && Games[Pos + 3, 3] != "" && Games[Pos + 3, 3] != null)
             {
-                pic4.Image = new Bitmap("C:/TorbeToRPG/temp/images/" + Games[Pos + 3, 3]);
+                Zeige(pic4, "C:/TorbeToRPG/temp/images/" + Games[Pos + 3, 3]);
+            }
+        }
+
+        /// <summary>
+        /// Shows a copy of the image file in pic, so that the file is closed again at once, and
+        /// releases the image shown before.
+        /// </summary>
+        private void Zeige(PictureBox pic, string Filename)
+        {
+            Image alt = pic.Image;
+            using (Bitmap b = new Bitmap(Filename))
+            {
+                pic.Image = new Bitmap(b);
+            }
+            if (alt != null)
+            {
+                alt.Dispose();
             }
         }
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -42,7 +44,13 @@ namespace BravaTor.Tests
                 Assert.Equal("0.4 ", games[0, 2]);
                 Assert.Equal("sample.png", games[0, 3]);
                 Assert.Equal("newer.zip", games[1, 4]);
+                PictureBox pic1 = (PictureBox)downloader.Controls["pic1"];
                 Assert.NotNull(((PictureBox)downloader.Controls["pic2"]).Image);
+
+                // Paging releases the images shown before.
+                Image shown = pic1.Image;
+                Inside.Call(downloader, "next_Click", null, EventArgs.Empty);
+                Assert.Throws<ArgumentException>(() => shown.Width);
             }
         }
 
