@@ -61,7 +61,7 @@ namespace BravaTor
 
         private void next_Click(object sender, EventArgs e)
         {
-            page++;
+            page += 4;
             LadeBilderWT(page);
         }
 
@@ -69,7 +69,7 @@ namespace BravaTor
         {
             if (page > 0)
             {
-                page--;
+                page -= 4;
                 LadeBilderWT(page);
             }
         }
