@@ -127,7 +127,7 @@ namespace BravaTor
 
                 // Get the object used to communicate with the server.
                 FtpWebRequest request = (FtpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["GameServer"] + Filename);
-                request.Credentials = new NetworkCredential("<ftp-user>", "<ftp-password>");
+                request.Credentials = new NetworkCredential(System.Configuration.ConfigurationManager.AppSettings["GameServerUser"], System.Configuration.ConfigurationManager.AppSettings["GameServerPassword"]);
                 request.UseBinary = true;
                 request.KeepAlive = true;
                 request.Timeout = -1;
@@ -400,7 +400,7 @@ namespace BravaTor
             {
                 // Get the object used to communicate with the server.
                 FtpWebRequest request = (FtpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["GameServer"] + Filename);
-                request.Credentials = new NetworkCredential("<ftp-user>", "<ftp-password>");
+                request.Credentials = new NetworkCredential(System.Configuration.ConfigurationManager.AppSettings["GameServerUser"], System.Configuration.ConfigurationManager.AppSettings["GameServerPassword"]);
                 request.UseBinary = true;
                 request.KeepAlive = true;
                 request.Timeout = -1;
