@@ -35,10 +35,11 @@ namespace BravaTor
 
             if (tmpImage != null && tmpImage != "")
             {
-                FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/images/" + tmpImage);
-                Bitmap b1 = new Bitmap(strmm);
-                pic1.Image = new Bitmap(b1);
-                strmm.Close();
+                using (FileStream strmm = File.OpenRead("C:/TorbeToRPG/temp/images/" + tmpImage))
+                using (Bitmap b1 = new Bitmap(strmm))
+                {
+                    pic1.Image = new Bitmap(b1);
+                }
             }
         }
 

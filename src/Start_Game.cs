@@ -38,8 +38,10 @@ namespace BravaTor
         }
         private void SearchOnline_Click(object sender, EventArgs e)//Searches for Games online
         {
-            Downloader down = new Downloader();
-            down.ShowDialog();
+            using (Downloader down = new Downloader())
+            {
+                down.ShowDialog();
+            }
             // The list is cleared first so that reloading after the download window closes does
             // not duplicate entries.
             this.Games.Items.Clear();
