@@ -116,6 +116,7 @@ namespace BravaTor
 
             System.Threading.Thread myThread;
             myThread = new System.Threading.Thread(new System.Threading.ThreadStart(Messagebx));
+            myThread.IsBackground = true;
             myThread.Start();
             try
             {
@@ -395,6 +396,7 @@ namespace BravaTor
 
             System.Threading.Thread myThread;
             myThread = new System.Threading.Thread(new System.Threading.ThreadStart(Messagebx));
+            myThread.IsBackground = true;
             myThread.Start();
             try
             {
