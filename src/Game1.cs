@@ -35,7 +35,7 @@ namespace BravaTor
         String[,] LvLKolMaPublic = null;
         /// <summary>
         /// Row 0 holds a tile key found in the level file and row 1 the tile name it stands for.
-        /// GetFromListString and GetFromListCost search only the first 100 columns.
+        /// GetFromListString and GetFromListIndex search only the first 100 columns.
         /// </summary>
         String[,] LevelTileAlpha = new String[2, 100];
         /// <summary>
@@ -236,11 +236,11 @@ namespace BravaTor
         /// </summary>
         public String[] DeleteFromArray(String[] array, String remove)
         {
-            Int32 newlenght = array.Length;
+            Int32 newlength = array.Length;
             foreach (var t in array)
-                if (t == remove) newlenght--;
+                if (t == remove) newlength--;
 
-            String[] newarray = new String[newlenght];
+            String[] newarray = new String[newlength];
             Int32 j = 0;
             foreach (var t in array)
                 if (t != remove)
@@ -366,7 +366,7 @@ namespace BravaTor
         /// Returns the LevelTileAlpha column whose key equals Wert. It returns -1 if there is no
         /// match within the 100 columns or if Wert is empty.
         /// </summary>
-        public Int32 GetFromListCost(String Wert)
+        public Int32 GetFromListIndex(String Wert)
         {
             Int32 i = 0;
             foreach (String gettile in LevelTileAlpha)
@@ -407,23 +407,23 @@ namespace BravaTor
         public Boolean CheckEnterable(Int32 PositionX, Int32 PositionY)
         {
             String Material = LvLKolMaPublic[PositionY++, PositionX++];
-            Boolean erretwas = false;
+            Boolean enterable = false;
             Int32 i = 0;
-            String Bick = GetFromListString(Material);
-            if (Bick != null)
+            String TileName = GetFromListString(Material);
+            if (TileName != null)
             {
-                Material = Bick;
+                Material = TileName;
             }
             while (i < 100)
             {
                 if (Tiles[0, i] == Material)
                 {
-                    erretwas = Convert.ToBoolean(Tiles[2, i]);
+                    enterable = Convert.ToBoolean(Tiles[2, i]);
                     break;
                 }
                 i += 1;
             }
-            return erretwas;
+            return enterable;
         }
 
         /// <summary>
@@ -463,19 +463,19 @@ namespace BravaTor
         /// </summary>
         public void FuehreAktionAus(Int32 PositionX, Int32 PositionY)
         {
-            String Bick = LvLKolMaPublic[PositionY++, PositionX++];
+            String CellKey = LvLKolMaPublic[PositionY++, PositionX++];
             int i = 0;
             int t = 0;
             int u = 0;            
             String[] tmp;
             String[] endArray;
-            String[] nara;
+            String[] Condition;
             String[] enie;
             while (i < 99) 
             {      
             if (curLevel[0,i] != null)
             {
-            if (curLevel[0, i].Contains(Bick))
+            if (curLevel[0, i].Contains(CellKey))
             {
                 // "LP-5" takes 5 hit points away, and "LP+5" adds 5.
                 if (curLevel[1, i].StartsWith("LP-", StringComparison.Ordinal))
@@ -494,16 +494,16 @@ namespace BravaTor
                     String Vartmp = curLevel[1, i].Substring(4);
                     endArray = Vartmp.Split(new Char[] {')'});
                     Vartmp = endArray[0];
-                    Int32 VatLn = endArray[0].Length;
+                    Int32 ConditionLength = endArray[0].Length;
                     // Skips the condition and its closing ')'. For "(if a=1)open x", Vartmp is
-                    // "a=1)open x", VatLn is 3, and FuehrAus is "open x".
-                    String FuehrAus = curLevel[1, i].Substring(4).Substring(VatLn+1);
-                    nara = endArray[0].Split(new Char[] { '=' });
+                    // "a=1)open x", ConditionLength is 3, and FuehrAus is "open x".
+                    String FuehrAus = curLevel[1, i].Substring(4).Substring(ConditionLength+1);
+                    Condition = endArray[0].Split(new Char[] { '=' });
                     int j = 0;
 
                     while(j < 100)
                     {
-                        if (LvlVar[0,j] != null && LvlVar[0,j].Contains(nara[0]))
+                        if (LvlVar[0,j] != null && LvlVar[0,j].Contains(Condition[0]))
                         {
                             u = j;
                             break;
@@ -511,7 +511,7 @@ namespace BravaTor
                         j++;
                     }
 
-                    if (LvlVar[1, u].Contains(nara[1]))
+                    if (LvlVar[1, u].Contains(Condition[1]))
                     {
                         FuehreStringAus(FuehrAus);
                         if (FuehrAus.StartsWith("open ", StringComparison.Ordinal))
@@ -549,9 +549,9 @@ namespace BravaTor
                         Tmpstring = Tmpstring.Remove(Tmpstring.Length - 11);
                         Tmpstring = Tmpstring.Replace("-n", "\n");
                         String[] DialogText = Tmpstring.Split(new Char[] { '|' });
-                        using (var streamdaal = new FileStream("C:/TorbeToRPG/temp/tiles/" + DialogText[1], FileMode.Open))
+                        using (var stream = new FileStream("C:/TorbeToRPG/temp/tiles/" + DialogText[1], FileMode.Open))
                         {
-                            avatar = Texture2D.FromStream(GraphicsDevice, streamdaal);
+                            avatar = Texture2D.FromStream(GraphicsDevice, stream);
                         }
                         Text = DialogText[0];
                     }
@@ -566,19 +566,19 @@ namespace BravaTor
                     // Fallback for "name=value": it sets the first LvlVar whose name contains
                     // name. If no name matches, slot 0 is overwritten.
                     String[] arrSet = curLevel[1, i].Split(new char[] { '=' });
-                    int photo = 0;
+                    int VarIndex = 0;
                     if (arrSet.Length >= 2)
                     {                                                   
                         int a = 0;
                         while (a < 100)
                         {
                             if (LvlVar[0,a] != null && LvlVar[0,a].Contains(arrSet[0])) {
-                                photo = a;
+                                VarIndex = a;
                                 break;
                             }
                             a = a + 1;
                         }
-                        LvlVar[1, photo] = arrSet[1];
+                        LvlVar[1, VarIndex] = arrSet[1];
                     }
                 }
             }
@@ -674,10 +674,10 @@ namespace BravaTor
         {
             String Material = LvLKolMaPublic[PositionY++, PositionX++];
             int i = 0;
-            String Bick = GetFromListString(Material);
-            if (Bick != null)
+            String TileName = GetFromListString(Material);
+            if (TileName != null)
             {
-                Material = Bick;
+                Material = TileName;
             }
             while (i < 100)
             {
@@ -709,13 +709,13 @@ namespace BravaTor
             {
                 if (line != "")
                 {
-                    String[] dieLetzte = line.Split(new char[] { ',' });
-                    foreach (String lettere in dieLetzte)
+                    String[] cells = line.Split(new char[] { ',' });
+                    foreach (String cell in cells)
                     {
                         int curTile = 0;
-                        String Wert = GetFromListString(lettere);
+                        String Wert = GetFromListString(cell);
                         if (Wert == null)
-                            curTile = GetFromTilelist(lettere);
+                            curTile = GetFromTilelist(cell);
                         else
                             curTile = GetFromTilelist(Wert);
                         spriteBatch.Draw(textures[curTile], new Vector2(XPos, YPos), Color.White);
@@ -742,9 +742,9 @@ namespace BravaTor
                 {
                     if (ItemTiles[i] == null)
                     {
-                        using (var streamdaal = new FileStream("C:/TorbeToRPG/temp/item/" + LvlVar[3, i], FileMode.Open))
+                        using (var stream = new FileStream("C:/TorbeToRPG/temp/item/" + LvlVar[3, i], FileMode.Open))
                         {
-                            ItemTiles[i] = Texture2D.FromStream(GraphicsDevice, streamdaal);
+                            ItemTiles[i] = Texture2D.FromStream(GraphicsDevice, stream);
                         }
                     }
                     CurItemTile = ItemTiles[i];
@@ -976,9 +976,9 @@ namespace BravaTor
                         Tmpstring = Tmpstring.Remove(Tmpstring.Length - 11);
                         Tmpstring = Tmpstring.Replace("-n", "\n");
                         String[] DialogText = Tmpstring.Split(new Char[] { '|' });
-                        using (var streamdaal = new FileStream("C:/TorbeToRPG/temp/tiles/" + DialogText[1], FileMode.Open))
+                        using (var stream = new FileStream("C:/TorbeToRPG/temp/tiles/" + DialogText[1], FileMode.Open))
                         {
-                            avatar = Texture2D.FromStream(GraphicsDevice, streamdaal);
+                            avatar = Texture2D.FromStream(GraphicsDevice, stream);
                         }
                         Text = DialogText[0];
                     }
@@ -1016,19 +1016,19 @@ namespace BravaTor
                 else
                 {
                     String[] arrSet = Cur.Split(new char[] { '=' });
-                    int photo = 0;
+                    int VarIndex = 0;
                     if (arrSet.Length >= 2)
                     {                                                   
                         int a = 0;
                         while (a < 100)
                         {
                             if (LvlVar[0,a] != null && LvlVar[0,a].Contains(arrSet[0])) {
-                                photo = a;
+                                VarIndex = a;
                                 break;
                             }
                             a = a + 1;
                         }
-                        LvlVar[1, photo] = arrSet[1];
+                        LvlVar[1, VarIndex] = arrSet[1];
                     }
                 }
             
