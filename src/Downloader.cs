@@ -115,7 +115,7 @@ namespace BravaTor
 
 
             System.Threading.Thread myThread;
-            myThread = new System.Threading.Thread(new System.Threading.ThreadStart(Messagebx));
+            myThread = new System.Threading.Thread(new System.Threading.ThreadStart(ShowWaitWindow));
             myThread.IsBackground = true;
             myThread.Start();
             try
@@ -267,14 +267,14 @@ namespace BravaTor
             }
 
             string[] newarray = new string[s];
-            int zaehlerr = 0;
+            int zaehler = 0;
 
             foreach (string v in array)
             {
                 if (v != remove)
                 {
-                    newarray[zaehlerr] = v;
-                    zaehlerr++;
+                    newarray[zaehler] = v;
+                    zaehler++;
                 }
             }
 
@@ -369,7 +369,7 @@ namespace BravaTor
             }
         }
 
-        public void Messagebx()
+        public void ShowWaitWindow()
         {
             // Disposed on the way out, also when LadeBilder, DownloadGame or a failed download
             // abort this thread, so that the window does not stay on screen.
@@ -395,7 +395,7 @@ namespace BravaTor
             }
 
             System.Threading.Thread myThread;
-            myThread = new System.Threading.Thread(new System.Threading.ThreadStart(Messagebx));
+            myThread = new System.Threading.Thread(new System.Threading.ThreadStart(ShowWaitWindow));
             myThread.IsBackground = true;
             myThread.Start();
             try

@@ -105,20 +105,20 @@ namespace BravaTor
         public List<string> GetFileList()//Gets all available games 
         {
             
-            List<string> texturelist = new List<string>();
+            List<string> filelist = new List<string>();
             try
             {
                 String[] Files = Directory.GetFiles("C:/TorbeToRPG/");
                 for (int i = 0; i < Files.Length; i++)
                 {
-                    texturelist.Add(Files[i].ToString());
+                    filelist.Add(Files[i].ToString());
                 }
             }
             catch (Exception ex)
             {
                 throw ex;
             }
-            return texturelist;
+            return filelist;
         }
         protected override void Dispose(bool disposing)
         {
