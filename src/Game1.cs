@@ -84,7 +84,6 @@ namespace BravaTor
         /// Movement is accepted only while this stays -1.
         /// </summary>
         Int32 description = -1;
-        Int32 tmpDescript = 0;
 
         KeyboardState kbOld = Keyboard.GetState();
         /// <summary>
@@ -465,12 +464,10 @@ namespace BravaTor
         {
             String CellKey = LvLKolMaPublic[PositionY++, PositionX++];
             int i = 0;
-            int t = 0;
             int u = 0;            
             String[] tmp;
             String[] endArray;
             String[] Condition;
-            String[] enie;
             while (i < 99) 
             {      
             if (curLevel[0,i] != null)
@@ -583,7 +580,6 @@ namespace BravaTor
                 }
             }
             }
-            t = t + 1;
             i = i + 1; 
             }
         }
@@ -774,7 +770,6 @@ namespace BravaTor
             GamePadState gamePadState = GamePad.GetState(PlayerIndex.One);
             if (gamePadState.Buttons.Back == ButtonState.Pressed) Exit();
             KeyboardState kbState = Keyboard.GetState();
-            Int32 tmp = -1;
             if (FlagDialog == 0)
             {
                 if (kbState.IsKeyDown(Keys.Up) && description == -1)
@@ -784,8 +779,7 @@ namespace BravaTor
                         Int32 newpos = AbsPosY - 1;
                         if (newpos >= 0)
                         {
-                            Boolean tmpErg = CheckEnterable(AbsPosX, newpos);
-                            if (tmpErg)
+                            if (CheckEnterable(AbsPosX, newpos))
                             {
                                 this.AbsPosY--;
                                 PosY = PosY - 32;
@@ -815,8 +809,7 @@ namespace BravaTor
                         Int32 newpos = AbsPosY + 1;
                         if (newpos < LvLKolMaPublic.GetLength(0))
                         {
-                            Boolean tmpErg = CheckEnterable(AbsPosX, newpos);
-                            if (tmpErg)
+                            if (CheckEnterable(AbsPosX, newpos))
                             {
                                 this.AbsPosY++;
                                 PosY = PosY + 32;
@@ -846,8 +839,7 @@ namespace BravaTor
                         Int32 newpos = AbsPosX - 1;
                         if (newpos >= 0)
                         {
-                            Boolean tmpErg = CheckEnterable(newpos, AbsPosY);
-                            if (tmpErg)
+                            if (CheckEnterable(newpos, AbsPosY))
                             {
                                 this.AbsPosX--;
                                 PosX = PosX - 32;
@@ -877,8 +869,7 @@ namespace BravaTor
                         Int32 newpos = AbsPosX + 1;
                         if (newpos < LvLKolMaPublic.GetLength(1))
                         {
-                            Boolean tmpErg = CheckEnterable(newpos, AbsPosY);
-                            if (tmpErg)
+                            if (CheckEnterable(newpos, AbsPosY))
                             {
                                 this.AbsPosX++;
                                 PosX = PosX + 32;
