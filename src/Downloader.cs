@@ -141,21 +141,17 @@ namespace BravaTor
                 progress.Minimum = 0;
                 progress.Step = 1;
                 progress.Value = 0;
-                long fileSize = request.ContentLength;
-                string fileSizeET = serverResponse.Headers["Content-Length"];
 
                 Stream ftpStream = serverResponse.GetResponseStream();
 
                 var fs = File.Create("C:/TorbeToRPG/temp/" + Filename);
                 int bufferSize = 1024;
-                byte[] buffer = new byte[1024];
-                int currentBytes = 0;
+                byte[] buffer = new byte[bufferSize];
                 int readCount;
 
                 while ((readCount = ftpStream.Read(buffer, 0, bufferSize)) > 0)
                 {
                     fs.Write(buffer, 0, readCount);
-                    currentBytes += 1024;
                 } //this does DownLoad
                 ftpStream.Close();
                 serverResponse.Close();
@@ -415,21 +411,17 @@ namespace BravaTor
                 progress.Minimum = 0;
                 progress.Step = 1;
                 progress.Value = 0;
-                long fileSize = request.ContentLength;
-                string fileSizeET = serverResponse.Headers["Content-Length"];
 
                 Stream ftpStream = serverResponse.GetResponseStream();
 
                 var fs = File.Create("C:/TorbeToRPG/" + Filename);
                 int bufferSize = 1024;
-                byte[] buffer = new byte[1024];
-                int currentBytes = 0;
+                byte[] buffer = new byte[bufferSize];
                 int readCount;
 
                 while ((readCount = ftpStream.Read(buffer, 0, bufferSize)) > 0)
                 {
                     fs.Write(buffer, 0, readCount);
-                    currentBytes += 1024;
                 } //this does DownLoad
                 ftpStream.Close();
                 serverResponse.Close();
