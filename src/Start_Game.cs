@@ -18,7 +18,7 @@ namespace BravaTor
         public Start_Game()
         {
             // The games folder must exist before Init lists it, otherwise GetFiles would throw.
-            if ((!System.IO.Directory.Exists("C:/TorbeToRPG/")))
+            if (!System.IO.Directory.Exists("C:/TorbeToRPG/"))
             {
                 System.IO.Directory.CreateDirectory("C:/TorbeToRPG/");
             }
@@ -52,11 +52,11 @@ namespace BravaTor
             String name = this.Games.Text;
             // The combo text is a full path from GetFileList, or whatever the user typed, so it is
             // checked before unpacking.
-            if ((System.IO.File.Exists(name)))
+            if (System.IO.File.Exists(name))
             {
                 // The temp folder is wiped and recreated so files from a previously started
                 // package never mix with the one being unpacked.
-                if ((System.IO.Directory.Exists("C:/TorbeToRPG/temp/")))
+                if (System.IO.Directory.Exists("C:/TorbeToRPG/temp/"))
                 {
                     System.IO.Directory.Delete("C:/TorbeToRPG/temp/", true);
                 }
@@ -111,7 +111,7 @@ namespace BravaTor
                 String[] Files = Directory.GetFiles("C:/TorbeToRPG/");
                 for (int i = 0; i < Files.Length; i++)
                 {
-                    filelist.Add(Files[i].ToString());
+                    filelist.Add(Files[i]);
                 }
             }
             catch (Exception ex)
@@ -122,7 +122,7 @@ namespace BravaTor
         }
         protected override void Dispose(bool disposing)
         {
-            if (!(!disposing ? true : components == null))
+            if (disposing && components != null)
             {
                 components.Dispose();
             }
